@@ -8,10 +8,8 @@ namespace Us.Standard.UsTools
     /// </summary>
     public class UsKFileLogTools
     {
-        /// <summary>
-        /// Location of the log file under the application base directory.
-        /// </summary>
-        public static string logpath = "/uslog/uslog.txt";
+        // Location of the log file under the application base directory.
+        private static readonly string logpath = "/uslog/uslog.txt";
         private static readonly object _lock = new object();
 
         /// <summary>
