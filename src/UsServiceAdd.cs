@@ -5,7 +5,7 @@
  * web, referenced and scoped groups, skips names that are already application parts, and then
  * loads the groups in that order from the application base directory. Web DLLs become controller
  * parts and, optionally, Razor view parts. Referenced DLLs only enter the default load context. In
- * scoped DLLs, each non-interface type is mapped to its interfaces. Finally, a provider is built
+ * scoped DLLs, each concrete class is mapped to its interfaces. Finally, a provider is built
  * into UsServiceLocator.Instance.
  */
 using System;
@@ -232,7 +232,7 @@ namespace Us.Core.FrameWork.UsTools
                 try
                 {
                     //加载当前的对象
-                    var assembly = Assembly.LoadFile(filePath);
+                    var assembly = AssemblyLoadContext.Default.LoadFromAssemblyPath(filePath);
 
                     //添加到Mvc里去
                     var part = new AssemblyPart(assembly);
@@ -340,10 +340,11 @@ namespace Us.Core.FrameWork.UsTools
                     var types = assembly.GetTypes().ToList(); //获取类型
                     //得到接口实现过滤出非接口
                     var mapping = new Dictionary<Type, Type[]>();
-                    // Only interfaces are filtered out, so each remaining type in the assembly
-                    // gets an entry, even one with an empty interface array.
+                    // Interfaces, abstract classes and open generic classes are filtered out, as
+                    // they cannot be built; each remaining type in the assembly gets an entry,
+                    // even one with an empty interface array.
                     var result1 = from type in types
-                        where !type.IsInterface
+                        where !type.IsInterface && !type.IsAbstract && !type.IsGenericTypeDefinition
                         select type;
                     foreach (var type in result1)
                     {

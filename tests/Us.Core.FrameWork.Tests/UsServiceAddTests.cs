@@ -88,6 +88,29 @@ namespace Us.Core.FrameWork.Tests
         }
 
         [Fact]
+        public void WebDllThatIsAlsoScopedRegistersTheLoadedTypes()
+        {
+            var partManager = new ApplicationPartManager();
+            var services = new ServiceCollection();
+
+            UsServiceAdd.Us_BHP_Load_In(partManager, services, new List<UsBhpItem> { Module(true, "Demo.Web", "Demo.Service", "Demo.Web") });
+
+            var controller = partManager.ApplicationParts.OfType<AssemblyPart>().First().Assembly.GetType("Demo.Web.Controllers.DemoController");
+            Assert.Contains(services, d => d.ServiceType == typeof(IConfigController) && d.ImplementationType == controller);
+        }
+
+        [Fact]
+        public void AbstractAndGenericClassesAreNotRegistered()
+        {
+            var services = new ServiceCollection();
+
+            UsServiceAdd.Us_BHP_Load_In(new ApplicationPartManager(), services, new List<UsBhpItem> { Module(true, "Absent.Web", "Us.Core.FrameWork.Tests", "Us.Core.FrameWork.Tests") });
+
+            Assert.Equal(new[] { typeof(Square) }, services.Where(d => d.ServiceType == typeof(IShape)).Select(d => d.ImplementationType));
+            Assert.IsType<Square>(UsServiceLocator.Instance.CreateScope().ServiceProvider.GetRequiredService<IShape>());
+        }
+
+        [Fact]
         public void WithoutViewsAndNoPartAddedTwice()
         {
             var partManager = new ApplicationPartManager();
@@ -100,5 +123,22 @@ namespace Us.Core.FrameWork.Tests
             Assert.IsType<AssemblyPart>(part);
             Assert.Equal("Demo.Web", part.Name);
         }
+    }
+
+    // Scoped types of the test assembly itself: only Square can be built for IShape.
+    public interface IShape
+    {
+    }
+
+    public abstract class ShapeBase : IShape
+    {
+    }
+
+    public class Square : ShapeBase
+    {
+    }
+
+    public class ShapeList<T> : IShape
+    {
     }
 }
