@@ -40,9 +40,7 @@ namespace Us.Core.FrameWork.UsTools
         /// <returns></returns>
         public static List<UsBhpItem> Us_BHP_GetConfig()
         {
-            List<UsBhpItem> list = new List<UsBhpItem>();
-            list = UsKCoreConfig.UsGetConfig<List<UsBhpItem>>(bhpconfigpath);
-            return list;
+            return UsKCoreConfig.UsGetConfig<List<UsBhpItem>>(bhpconfigpath);
         }
 
         /// <summary>
@@ -205,8 +203,7 @@ namespace Us.Core.FrameWork.UsTools
             sWebName = sWebName + dllext;
             // For example, "Shop.Web" is checked as "Shop.Web.dll" under the base directory.
             var filePath = UsKMapPath.UsPathCombine(sBasePath, sWebName);
-            var bCheck = File.Exists(filePath);
-            return bCheck;
+            return File.Exists(filePath);
         }
 
         /// <summary>
@@ -289,7 +286,7 @@ namespace Us.Core.FrameWork.UsTools
                 {
                     // No application part is added. Loading only places the assembly in the
                     // default context, where later loads by name can find it.
-                    var assembly = AssemblyLoadContext.Default.LoadFromAssemblyPath(filePath);
+                    AssemblyLoadContext.Default.LoadFromAssemblyPath(filePath);
                 }
                 catch (Exception e)
                 {
@@ -306,10 +303,9 @@ namespace Us.Core.FrameWork.UsTools
         public static void Us_DLL_Load_Scoped(IServiceCollection
             services, string sDLL)
         {
-            var assemblyName = sDLL;
-            if (string.IsNullOrEmpty(assemblyName) == false)
+            if (string.IsNullOrEmpty(sDLL) == false)
             {
-                var mapping = Us_DLL_Load_Scoped_GetClassName(assemblyName);
+                var mapping = Us_DLL_Load_Scoped_GetClassName(sDLL);
                 foreach (var kv in mapping)
                 {
                     foreach (var inter in kv.Value)
