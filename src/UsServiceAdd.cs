@@ -68,7 +68,7 @@ namespace Us.Core.FrameWork.UsTools
 
             int i = 0;
             string WebName = "";
-            List<string> t;
+            List<string> quoteNames;
             UsBhpItem TmpBhp;
 
 
@@ -93,10 +93,10 @@ namespace Us.Core.FrameWork.UsTools
                     MVCweblist.Add(WebName);
                 }
 
-                t = TmpBhp.PlugDLLQuote;
-                for (int j = 0; j < t.Count; j++)
+                quoteNames = TmpBhp.PlugDLLQuote;
+                for (int j = 0; j < quoteNames.Count; j++)
                 {
-                    WebName = t[j];
+                    WebName = quoteNames[j];
                     if (listPartManager.Contains(WebName) == false)
                     {
                         listPartManager.Add(WebName);
@@ -178,12 +178,12 @@ namespace Us.Core.FrameWork.UsTools
             // Names of the parts already known to MVC, such as the host's own assembly, are used
             // to avoid adding a second part for the same name.
             var listPartManager = _partManager.ApplicationParts.ToList();
-            List<string> t = new List<string>();
+            List<string> names = new List<string>();
             foreach (var app in listPartManager)
             {
-                t.Add(app.Name);
+                names.Add(app.Name);
             }
-            return t;
+            return names;
         }
 
         /// <summary>
@@ -241,8 +241,8 @@ namespace Us.Core.FrameWork.UsTools
                     if (isLoadView)
                     {
                         //添加编译后的Razor 部分
-                        var part2 = new CompiledRazorAssemblyPart(assembly);
-                        _partManager.ApplicationParts.Add(part2);
+                        var razorPart = new CompiledRazorAssemblyPart(assembly);
+                        _partManager.ApplicationParts.Add(razorPart);
                     }
 
                     UsKFileLogTools.AddLog(
@@ -339,10 +339,10 @@ namespace Us.Core.FrameWork.UsTools
                     // Interfaces, abstract classes and open generic classes are filtered out, as
                     // they cannot be built; each remaining type in the assembly gets an entry,
                     // even one with an empty interface array.
-                    var result1 = from type in types
+                    var classTypes = from type in types
                         where !type.IsInterface && !type.IsAbstract && !type.IsGenericTypeDefinition
                         select type;
-                    foreach (var type in result1)
+                    foreach (var type in classTypes)
                     {
                         var interAll = type.GetInterfaces();
                         mapping.Add(type, interAll);
